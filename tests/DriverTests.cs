@@ -46,6 +46,43 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Tests
             Assert.True(VisaUtil.Failed(VxipnpConstants.ErrorParameter1));
         }
 
+        [Theory]
+        [InlineData("VXIplug&play")]
+        [InlineData("IVI-C")]
+        public void FailuresGiveTheirMessages(string kind)
+        {
+            Func<int, string> messageFor = kind == "IVI-C"
+                ? new TestIviCDriver().MessageFor
+                : new TestVxipnpDriver().MessageFor;
+
+            Assert.Equal("Parameter 3 is invalid.\nThe " + kind + " instrument driver returned error code 0xBFFC0003 from Init.",
+                messageFor(VxipnpConstants.ErrorParameter3));
+            Assert.StartsWith("VISA error ErrorResourceNotFound.\n", messageFor(VxipnpConstants.ViErrorResourceNotFound));
+            Assert.StartsWith("The error code is not a known one.\n", messageFor(unchecked((int)0xBFFC00FF)));
+        }
+
+        [Fact]
+        public void UnimplementedFunctionsThrowVxipnpException()
+        {
+            var vxipnp = new TestVxipnpDriver();
+            var iviC = new TestIviCDriver();
+            var thrown = new[]
+            {
+                Assert.Throws<VxipnpException>(() => vxipnp.Reset()),
+                Assert.Throws<VxipnpException>(() => iviC.ClearError())
+            };
+            foreach (var e in thrown)
+            {
+                Assert.Equal("The driver does not implement this function.", e.Message);
+                Assert.Equal(0, e.StatusCode);
+            }
+
+            vxipnp.Close();
+            iviC.Close();
+            Assert.Throws<VxipnpException>(() => iviC.ClearError());
+            Assert.Throws<ObjectDisposedException>(() => vxipnp.Reset());
+        }
+
         [Fact]
         public void ExceptionsKeepMessageAndStatusCodeThroughSerialization()
         {
